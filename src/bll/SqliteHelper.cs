@@ -57,8 +57,8 @@ namespace ResourcePackage.bll
         /// <param name="bookId">bookId</param>
         public IDataReader getBookInfo(string bookId)
         {
-            // Matches books by the pid column, not by platform_book_pid.
-            string sql = string.Format("select * from {0} where pid ='{1}'",globalInfos.bookTable,EscapeSql(bookId));
+            // Matches books by platform_book_pid, the book id that every caller passes.
+            string sql = string.Format("select * from {0} where {2} ='{1}'",globalInfos.bookTable,EscapeSql(bookId),UC_ConfigItems.f_bookPpid);
             return _sqlLite.ExceuteReaderSql(sql);
         }
 
