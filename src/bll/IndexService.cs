@@ -21,11 +21,13 @@ namespace ResourcePackage.bll
         public string getUserPlatformId(string userId)
         {
             string userPId = string.Empty;
-            IDataReader dataRead=sqlLite.getUserInfo(userId);
-            if (dataRead.Read())
+            using (IDataReader dataRead = sqlLite.getUserInfo(userId))
             {
-                // Empty when no user row matches the id.
-                userPId=dataRead["platform_pid"].ToString();                
+                if (dataRead.Read())
+                {
+                    // Empty when no user row matches the id.
+                    userPId=dataRead["platform_pid"].ToString();                
+                }
             }
             return userPId;        
         }
@@ -46,14 +48,16 @@ namespace ResourcePackage.bll
             Dictionary<string, string> bookInfo = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getBookInfo(bookId);
-                if (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getBookInfo(bookId))
                 {
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    if (dataRead.Read())
                     {
-                        // Every column is copied as a string; DBNull becomes an empty string.
-                        bookInfo.Add(dataRead.GetName(i).ToString(), dataRead.GetValue(i).ToString());
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
+                        {
+                            // Every column is copied as a string; DBNull becomes an empty string.
+                            bookInfo.Add(dataRead.GetName(i).ToString(), dataRead.GetValue(i).ToString());
+                        }
                     }
                 }
             }
@@ -74,30 +78,32 @@ namespace ResourcePackage.bll
             Dictionary<string, string> bookAttributes = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getBookInfo(bookId);
-                if (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getBookInfo(bookId))
                 {
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    if (dataRead.Read())
                     {
-                        string key = dataRead.GetName(i).ToString();
-                        string value = dataRead.GetValue(i).ToString();
-                        // Only isbn, platform_book_pid and name are kept, renamed to the index
-                        // attribute names; other columns are dropped.
-                        switch (key)
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
                         {
-                            case UC_ConfigItems.f_isbn:
-                                key = UC_ConfigItems.x_isbn;
-                                bookAttributes.Add(key, value);
-                                break;
-                            case UC_ConfigItems.f_bookPpid:
-                                key = UC_ConfigItems.x_ppid; 
-                                bookAttributes.Add(key, value);
-                                break;
-                            case UC_ConfigItems.f_bookName:
-                                key = UC_ConfigItems.x_name; 
-                                bookAttributes.Add(key, value);
-                                break;
+                            string key = dataRead.GetName(i).ToString();
+                            string value = dataRead.GetValue(i).ToString();
+                            // Only isbn, platform_book_pid and name are kept, renamed to the index
+                            // attribute names; other columns are dropped.
+                            switch (key)
+                            {
+                                case UC_ConfigItems.f_isbn:
+                                    key = UC_ConfigItems.x_isbn;
+                                    bookAttributes.Add(key, value);
+                                    break;
+                                case UC_ConfigItems.f_bookPpid:
+                                    key = UC_ConfigItems.x_ppid; 
+                                    bookAttributes.Add(key, value);
+                                    break;
+                                case UC_ConfigItems.f_bookName:
+                                    key = UC_ConfigItems.x_name; 
+                                    bookAttributes.Add(key, value);
+                                    break;
+                            }
                         }
                     }
                 }
@@ -128,28 +134,30 @@ namespace ResourcePackage.bll
             Dictionary<string, string> bookRefInfo = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getBookRefInfo(userid, bookId);
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getBookRefInfo(userid, bookId))
                 {
-                    bookRefInfo.Clear();
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    while (dataRead.Read())
                     {
-                        string key = dataRead.GetName(i).ToString();
-                        string value = dataRead.GetValue(i).ToString();
-                        switch (key)
+                        bookRefInfo.Clear();
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
                         {
-                            case UC_ConfigItems.f_BookRefPath:
-                                // Paths are stored with backslashes so they match Windows folder
-                                // layout.
-                                value = value.Replace('/', '\\');
-                                break;
-                            default:
-                                break;
+                            string key = dataRead.GetName(i).ToString();
+                            string value = dataRead.GetValue(i).ToString();
+                            switch (key)
+                            {
+                                case UC_ConfigItems.f_BookRefPath:
+                                    // Paths are stored with backslashes so they match Windows folder
+                                    // layout.
+                                    value = value.Replace('/', '\\');
+                                    break;
+                                default:
+                                    break;
+                            }
+                            bookRefInfo.Add(key, value);
                         }
-                        bookRefInfo.Add(key, value);
+                        bookRefInfos.Add(new Dictionary<string, string>(bookRefInfo));
                     }
-                    bookRefInfos.Add(new Dictionary<string, string>(bookRefInfo));
                 }
             }
             catch (System.Exception ex)
@@ -169,30 +177,32 @@ namespace ResourcePackage.bll
             int bookRefCounts = 0;
             try
             {
-                IDataReader dataRead = sqlLite.getBookRefInfo(userid, bookId);
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getBookRefInfo(userid, bookId))
                 {
-                    bookRefInfo.Clear();
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    while (dataRead.Read())
                     {
-                        string key = dataRead.GetName(i).ToString();
-                        string value = dataRead.GetValue(i).ToString();
-                        switch (key)
+                        bookRefInfo.Clear();
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
                         {
-                            case UC_ConfigItems.f_BookRefPath:
-                                value = value.Replace('/', '\\');
-                                break;
-                            default:
-                                break;
+                            string key = dataRead.GetName(i).ToString();
+                            string value = dataRead.GetValue(i).ToString();
+                            switch (key)
+                            {
+                                case UC_ConfigItems.f_BookRefPath:
+                                    value = value.Replace('/', '\\');
+                                    break;
+                                default:
+                                    break;
+                            }
+                            bookRefInfo.Add(key, value);
                         }
-                        bookRefInfo.Add(key, value);
+                        // The reused dictionary is passed straight in, so CreateItemElement must read
+                        // it before the next row clears it.
+                        XmlElement itemNode = indexInfos.CreateItemElement(bookRefInfo);
+                        indexInfos.BookRefNodeAppend(itemNode);
+                        bookRefCounts++;
                     }
-                    // The reused dictionary is passed straight in, so CreateItemElement must read
-                    // it before the next row clears it.
-                    XmlElement itemNode = indexInfos.CreateItemElement(bookRefInfo);
-                    indexInfos.BookRefNodeAppend(itemNode);
-                    bookRefCounts++;
                 }
             }
             catch (System.Exception ex)
@@ -214,26 +224,28 @@ namespace ResourcePackage.bll
             Dictionary<string, string> sourceInfo = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getResourceInfo(userid, bookId);
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getResourceInfo(userid, bookId))
                 {
-                    sourceInfo.Clear();
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    while (dataRead.Read())
                     {
-                        string key = dataRead.GetName(i).ToString();
-                        string value = dataRead.GetValue(i).ToString();
-                        switch (key)
+                        sourceInfo.Clear();
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
                         {
-                            case UC_ConfigItems.f_SourceURL:
-                                value = value.Replace('/', '\\');
-                                break;
-                            default:
-                                break;
+                            string key = dataRead.GetName(i).ToString();
+                            string value = dataRead.GetValue(i).ToString();
+                            switch (key)
+                            {
+                                case UC_ConfigItems.f_SourceURL:
+                                    value = value.Replace('/', '\\');
+                                    break;
+                                default:
+                                    break;
+                            }
+                            sourceInfo.Add(key, value);
                         }
-                        sourceInfo.Add(key, value);
+                        sourceInfos.Add(new Dictionary<string, string>(sourceInfo));
                     }
-                    sourceInfos.Add(new Dictionary<string, string>(sourceInfo));
                 }
             }
             catch (System.Exception ex)
@@ -252,28 +264,30 @@ namespace ResourcePackage.bll
             int sourceCounts = 0;
             try
             {
-                IDataReader dataRead = sqlLite.getResourceInfo(userid, bookId);
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getResourceInfo(userid, bookId))
                 {
-                    sourceInfo.Clear();
-                    int count = dataRead.FieldCount;
-                    for (int i = 0; i < count; i++)
+                    while (dataRead.Read())
                     {
-                        string key = dataRead.GetName(i).ToString();
-                        string value = dataRead.GetValue(i).ToString();
-                        switch (key)
+                        sourceInfo.Clear();
+                        int count = dataRead.FieldCount;
+                        for (int i = 0; i < count; i++)
                         {
-                            case UC_ConfigItems.f_SourceURL:
-                                value = value.Replace('/', '\\');
-                                break;
-                            default:
-                                break;
+                            string key = dataRead.GetName(i).ToString();
+                            string value = dataRead.GetValue(i).ToString();
+                            switch (key)
+                            {
+                                case UC_ConfigItems.f_SourceURL:
+                                    value = value.Replace('/', '\\');
+                                    break;
+                                default:
+                                    break;
+                            }
+                            sourceInfo.Add(key, value);
                         }
-                        sourceInfo.Add(key, value);
+                        XmlElement itemNode = indexInfos.CreateItemElement(sourceInfo);
+                        indexInfos.SourceNodeAppend(itemNode);
+                        sourceCounts++;
                     }
-                    XmlElement itemNode = indexInfos.CreateItemElement(sourceInfo);
-                    indexInfos.SourceNodeAppend(itemNode);
-                    sourceCounts++;
                 }
             }
             catch (System.Exception ex)

@@ -80,8 +80,7 @@ namespace ResourcePackage.bll
         {
             try
             {
-                // These require the config file; a missing root node makes the table lookups
-                // throw, and that is rethrown as a plain Exception.
+                // These require the config file; a missing file or root node leaves them empty.
                 globalInfos.db = dbConfigOper.getNodeText(UC_ConfigItems.DB);
                 globalInfos.userTable = dbConfigOper.getNodeText(UC_ConfigItems.User, true);
                 globalInfos.referenceTable = dbConfigOper.getNodeText(UC_ConfigItems.Reference, true);
@@ -140,16 +139,18 @@ namespace ResourcePackage.bll
             Dictionary<string, string> bookInfos = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getBookInfos(userId);
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getBookInfos(userId))
                 {
-                    // Keyed by platform book id; a duplicate id throws, and that stops the list at
-                    // the rows read so far.
-                    string key = dataRead[UC_ConfigItems.f_bookPpid].ToString();
-                    string value = dataRead[UC_ConfigItems.f_bookTitle].ToString ()+" "+dataRead[UC_ConfigItems.f_bookPublisher].ToString();
-                    bookInfos.Add(key, value);
+                    while (dataRead.Read())
+                    {
+                        // Keyed by platform book id; a duplicate id throws, and that stops the list at
+                        // the rows read so far.
+                        string key = dataRead[UC_ConfigItems.f_bookPpid].ToString();
+                        string value = dataRead[UC_ConfigItems.f_bookTitle].ToString ()+" "+dataRead[UC_ConfigItems.f_bookPublisher].ToString();
+                        bookInfos.Add(key, value);
+                    }
+                    dataRead.Close();
                 }
-                dataRead.Close();
                 _logger.Info("获取用户下载的书籍集成功！");
             }
             catch (Exception ex)
@@ -167,15 +168,17 @@ namespace ResourcePackage.bll
             Dictionary<string, string> userInfos = new Dictionary<string, string>();
             try
             {
-                IDataReader dataRead = sqlLite.getUserInfos();
-                while (dataRead.Read())
+                using (IDataReader dataRead = sqlLite.getUserInfos())
                 {
-                    string key = dataRead[UC_ConfigItems.f_userPid].ToString();
-                    string value = dataRead[UC_ConfigItems.f_userName].ToString();
-                    // A duplicate user pid throws and ends the list early.
-                    userInfos.Add(key, value);
+                    while (dataRead.Read())
+                    {
+                        string key = dataRead[UC_ConfigItems.f_userPid].ToString();
+                        string value = dataRead[UC_ConfigItems.f_userName].ToString();
+                        // A duplicate user pid throws and ends the list early.
+                        userInfos.Add(key, value);
+                    }
+                    dataRead.Close();
                 }
-                dataRead.Close();
                 _logger.Info("获取客户端用户集成功！");
             }
             catch (Exception ex)
@@ -218,7 +221,7 @@ namespace ResourcePackage.bll
         /// <returns></returns>
         public bool PackageBookResource(string userId, string bookId)
         { 
-            bool isPackage=true;
+            bool isPackage=false;
             try
             {
                 if (CreateIndexFile(userId, bookId))

@@ -90,10 +90,9 @@ namespace ResourcePackage.common
             string value = string.Empty;
             if (xmlDoc != null)
             {
-                // If the root DBConfig node is missing and isTable is true, this throws a
-                // NullReferenceException; without isTable it returns an empty string.
+                // If the root DBConfig node is missing, this returns an empty string.
                 XmlNode eNode = xmlDoc.SelectSingleNode(UC_ConfigItems.DBConfig);
-                if (isTable)
+                if (isTable && eNode != null)
                 {
                   eNode = eNode.SelectSingleNode(UC_ConfigItems.Table);
                 }

@@ -24,9 +24,10 @@ namespace ResourcePackage.common
             try
             {
                 DirectoryInfo dir = new  DirectoryInfo(parentDirPath.Trim());
-                // If the parent path already contains the searched name, no search is done; the
-                // path is cut just after the last occurrence of that name instead.
-                if (dir.Exists &&  !parentDirPath.Contains(findDir))
+                // If the parent path already has a folder of the searched name, no search is done;
+                // the path is cut just after the last such folder instead.
+                string findDirName = Path.DirectorySeparatorChar + findDir + Path.DirectorySeparatorChar;
+                if (dir.Exists &&  !(parentDirPath + Path.DirectorySeparatorChar).Contains(findDirName))
                 {
                     DirectoryInfo[] childs = dir.GetDirectories();
                     if (childs != null)
@@ -64,12 +65,11 @@ namespace ResourcePackage.common
                         }
                     }  
                  }
-                else
+                else if (dir.Exists)
                 {
-                    // Example: for parent "C:\UC\db\data" and find "db", index is 5 + 2 = 7 and
-                    // the result is "C:\UC\db". This branch is also taken when the folder does not
-                    // exist, so it returns true without checking the disk.
-                    int index = parentDirPath.LastIndexOf(findDir) + findDir.Length;
+                    // Example: for parent "C:\UC\db\data" and find "db", index is 5 + 2 + 1 = 8 and
+                    // the result is "C:\UC\db". A folder that does not exist is not found.
+                    int index = (parentDirPath + Path.DirectorySeparatorChar).LastIndexOf(findDirName) + findDir.Length + 1;
                     findDirPath = parentDirPath.Substring(0, index);
                     isFound=true;
                 }
@@ -135,10 +135,9 @@ namespace ResourcePackage.common
                     DirectoryInfo[] childDirs = sourceDir.GetDirectories();
                     foreach (var childDir in childDirs)
                     {
-                        // The result of the recursive call is ignored; a failure inside a
-                        // subfolder is caught there and does not change this return value.
-                        CopyFolder(Path.Combine(sourcePath, childDir.Name),
-                            Path.Combine(targetPath, childDir.Name));
+                        // A failure inside a subfolder is caught there and makes this copy fail too.
+                        isCopy = CopyFolder(Path.Combine(sourcePath, childDir.Name),
+                            Path.Combine(targetPath, childDir.Name)) && isCopy;
                     }
                 }
             }

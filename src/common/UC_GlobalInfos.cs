@@ -78,9 +78,10 @@ namespace ResourcePackage.common
                 _dbPath = value;
                 if (!string.IsNullOrEmpty(_dbPath))
                 {
-                    _binPath = _dbPath.Replace(dbDir, string.Empty);
-                    _usersPath = _dbPath.Replace(dbDir, usersDir);
-                    _libPath = _dbPath.Replace(dbDir, libDir);
+                    // Only the last folder, the db folder itself, is replaced.
+                    _binPath = _dbPath.Substring(0, _dbPath.Length - dbDir.Length);
+                    _usersPath = _binPath + usersDir;
+                    _libPath = _binPath + libDir;
                     // Formats connectionString once, with {0} as the bin path; setting DbPath
                     // again finds no placeholder left to fill.
                     connectionString = string.Format(connectionString, _binPath);

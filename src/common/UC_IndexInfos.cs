@@ -80,7 +80,7 @@ namespace ResourcePackage.common
                 folderInfo.Create();
             }
             xmlDoc.RemoveAll();
-            xmlDoc.CreateXmlDeclaration("1.0", "utf-8", "no");
+            xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration("1.0", "utf-8", "no"));
             XmlElement xml = xmlDoc.CreateElement("xml");
             xmlDoc.AppendChild(xml);
             //创建User节点

@@ -70,7 +70,7 @@ namespace ResourcePackage.common
             catch (Exception)
             {
                 FileInfo fileInfo = new FileInfo(_loggerName);
-                _loggerName = fileInfo.Name + new Random().Next() + fileInfo.Extension;
+                _loggerName = Path.GetFileNameWithoutExtension(fileInfo.Name) + new Random().Next() + fileInfo.Extension;
             }
 
             _ilogger = LogManager.GetLogger(_loggerName);

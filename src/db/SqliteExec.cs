@@ -31,8 +31,9 @@ namespace ResourcePackage.db
         /// 执行查询语句
         /// </summary>
         /// <param name="sql">查询语句</param>
+        /// <param name="args">查询参数，依次对应语句中的@p0、@p1…</param>
         /// <returns></returns>
-        public IDataReader ExceuteReaderSql(string sql)
+        public IDataReader ExceuteReaderSql(string sql, params object[] args)
         {
             IDataReader result = null;
             SQLiteConnection conn = CreateConnection();
@@ -45,6 +46,10 @@ namespace ResourcePackage.db
                         cmd.Connection = conn;
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
+                        for (int i = 0; i < args.Length; i++)
+                        {
+                            cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                        }
                         cmd.Prepare();
                         result = cmd.ExecuteReader();
                     }
@@ -82,6 +87,7 @@ namespace ResourcePackage.db
         /// <remarks>此部分参数有可能为空，则" = {0}"替换为" is null"
         /// 因此字段名之后的查询条件最好写成"= {0}"的形式，如"packageName = {0}";
         /// 参数中的null、Empty均表示用"is null".
+        /// 参数值不拼入语句，{0}、{1}…替换为@p0、@p1…，同样的args须传给ExceuteReaderSql.
         /// </remarks>
         public string FormatSelectSql(string table, string whereString, params object[] args)
         {
@@ -89,15 +95,17 @@ namespace ResourcePackage.db
             if (!string.IsNullOrEmpty(table) && !string.IsNullOrEmpty(whereString) && args != null)
             {
                 result = string.Format("select * from {0} {1};", table, whereString);
+                object[] names = new object[args.Length];
                 for (int i = 0; i < args.Length; i++)
                 {
+                    names[i] = "@p" + i;
                     if (args[i] == null || string.IsNullOrEmpty(args[i].ToString()))
                     {
                         //将参数为空的部分转换为 is null 形式
                         result = result.Replace(" = {" + i + "}", " is null ");
                     }
                 }
-                result = string.Format(result, args);
+                result = string.Format(result, names);
             }
             return result;
         }

@@ -7,12 +7,12 @@ using ResourcePackage.db;
 namespace ResourcePackage.Tests
 {
     /// <summary>
-    /// 把 stubs/UC 的客户端替身复制到临时目录（目录名中不能含有db），
+    /// 把 stubs/UC 的客户端替身复制到临时目录（目录名中含有db字样，如用户目录名那样），
     /// 按主窗体的顺序读取配置、选择客户端目录，再由脚本生成客户端数据库。
     /// </summary>
     public class StandInClientFixture : IDisposable
     {
-        public readonly string RootPath = Path.Combine(Path.GetTempPath(), "ResourcePackageTests" + DateTime.Now.Ticks);
+        public readonly string RootPath = Path.Combine(Path.GetTempPath(), "ResourcePackageTests_mydb" + DateTime.Now.Ticks);
         public readonly string ClientPath;
         public readonly frmService Service;
 
