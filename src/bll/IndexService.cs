@@ -26,7 +26,7 @@ namespace ResourcePackage.bll
                 if (dataRead.Read())
                 {
                     // Empty when no user row matches the id.
-                    userPId=dataRead["platform_pid"].ToString();                
+                    userPId=dataRead[UC_ConfigItems.f_platformId].ToString();                
                 }
             }
             return userPId;        
@@ -56,7 +56,7 @@ namespace ResourcePackage.bll
                         for (int i = 0; i < count; i++)
                         {
                             // Every column is copied as a string; DBNull becomes an empty string.
-                            bookInfo.Add(dataRead.GetName(i).ToString(), dataRead.GetValue(i).ToString());
+                            bookInfo.Add(dataRead.GetName(i), dataRead.GetValue(i).ToString());
                         }
                     }
                 }
@@ -85,7 +85,7 @@ namespace ResourcePackage.bll
                         int count = dataRead.FieldCount;
                         for (int i = 0; i < count; i++)
                         {
-                            string key = dataRead.GetName(i).ToString();
+                            string key = dataRead.GetName(i);
                             string value = dataRead.GetValue(i).ToString();
                             // Only isbn, platform_book_pid and name are kept, renamed to the index
                             // attribute names; other columns are dropped.
@@ -142,7 +142,7 @@ namespace ResourcePackage.bll
                         int count = dataRead.FieldCount;
                         for (int i = 0; i < count; i++)
                         {
-                            string key = dataRead.GetName(i).ToString();
+                            string key = dataRead.GetName(i);
                             string value = dataRead.GetValue(i).ToString();
                             switch (key)
                             {
@@ -185,7 +185,7 @@ namespace ResourcePackage.bll
                         int count = dataRead.FieldCount;
                         for (int i = 0; i < count; i++)
                         {
-                            string key = dataRead.GetName(i).ToString();
+                            string key = dataRead.GetName(i);
                             string value = dataRead.GetValue(i).ToString();
                             switch (key)
                             {
@@ -232,7 +232,7 @@ namespace ResourcePackage.bll
                         int count = dataRead.FieldCount;
                         for (int i = 0; i < count; i++)
                         {
-                            string key = dataRead.GetName(i).ToString();
+                            string key = dataRead.GetName(i);
                             string value = dataRead.GetValue(i).ToString();
                             switch (key)
                             {
@@ -272,7 +272,7 @@ namespace ResourcePackage.bll
                         int count = dataRead.FieldCount;
                         for (int i = 0; i < count; i++)
                         {
-                            string key = dataRead.GetName(i).ToString();
+                            string key = dataRead.GetName(i);
                             string value = dataRead.GetValue(i).ToString();
                             switch (key)
                             {
