@@ -28,7 +28,7 @@ namespace ResourcePackage.common
             }
             return indexInfos;
         }
-        private string _indexPath = Path.Combine(UC_GlobalInfos.Instance().packagePath, UC_GlobalInfos.Instance().packageName, "index.xml");
+        private string _indexPath = Path.Combine(UC_GlobalInfos.Instance().packagePath, UC_GlobalInfos.Instance().packageName, UC_GlobalInfos.pIndexFile);
         private bool isLoaded = false;
         private XmlDocument xmlDoc = new XmlDocument();
         public UC_IndexInfos(string xmlPath)
@@ -80,20 +80,20 @@ namespace ResourcePackage.common
                 folderInfo.Create();
             }
             xmlDoc.RemoveAll();
-            xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration("1.0", "utf-8", "no"));
-            XmlElement xml = xmlDoc.CreateElement("xml");
+            xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration(UC_ConfigItems.vertion, UC_ConfigItems.encoding, UC_ConfigItems.standalone));
+            XmlElement xml = xmlDoc.CreateElement(UC_ConfigItems.xml);
             xmlDoc.AppendChild(xml);
             //创建User节点
-            XmlElement user = xmlDoc.CreateElement("User");
+            XmlElement user = xmlDoc.CreateElement(UC_ConfigItems.xUser);
             xml.AppendChild(user);
             //创建Book节点
-            XmlElement book = xmlDoc.CreateElement("Book");
+            XmlElement book = xmlDoc.CreateElement(UC_ConfigItems.xBook);
             xml.AppendChild(book);
-            XmlElement userId = xmlDoc.CreateElement("userId");
+            XmlElement userId = xmlDoc.CreateElement(UC_ConfigItems.xUserId);
             user.AppendChild(userId);
-            XmlElement bookRef = xmlDoc.CreateElement("BookRef");
+            XmlElement bookRef = xmlDoc.CreateElement(UC_ConfigItems.xBookRef);
             book.AppendChild(bookRef);
-            XmlElement source = xmlDoc.CreateElement("Source");
+            XmlElement source = xmlDoc.CreateElement(UC_ConfigItems.xSource);
             book.AppendChild(source);
             xmlDoc.Save(_indexPath);
             isLoaded = true;
@@ -107,10 +107,10 @@ namespace ResourcePackage.common
         {
             bool result = false;
             LoadIndex();
-            XmlNode xml = xmlDoc.SelectSingleNode("xml");
+            XmlNode xml = xmlDoc.SelectSingleNode(UC_ConfigItems.xml);
             if (xml != null)
             {
-                XmlNode user = xml.SelectSingleNode("User");
+                XmlNode user = xml.SelectSingleNode(UC_ConfigItems.xUser);
                 user.AppendChild(xNode);
                 xmlDoc.Save(_indexPath);
                 result = true;
@@ -126,11 +126,11 @@ namespace ResourcePackage.common
         {
             bool result = false;
             LoadIndex();
-            XmlNode xml = xmlDoc.SelectSingleNode("xml");
+            XmlNode xml = xmlDoc.SelectSingleNode(UC_ConfigItems.xml);
             if (xml != null)
             {
-                XmlNode book = xml.SelectSingleNode("Book");
-                XmlNode bookRef = book.SelectSingleNode("BookRef");
+                XmlNode book = xml.SelectSingleNode(UC_ConfigItems.xBook);
+                XmlNode bookRef = book.SelectSingleNode(UC_ConfigItems.xBookRef);
                 bookRef.AppendChild(xNode);
                 xmlDoc.Save(_indexPath);
                 result = true;
@@ -146,11 +146,11 @@ namespace ResourcePackage.common
         {
             bool result = false;
             LoadIndex();
-            XmlNode xml = xmlDoc.SelectSingleNode("xml");
+            XmlNode xml = xmlDoc.SelectSingleNode(UC_ConfigItems.xml);
             if (xml != null)
             {
-                XmlNode book = xml.SelectSingleNode("Book");
-                XmlNode source = book.SelectSingleNode("Source");
+                XmlNode book = xml.SelectSingleNode(UC_ConfigItems.xBook);
+                XmlNode source = book.SelectSingleNode(UC_ConfigItems.xSource);
                 source.AppendChild(xNode);
                 xmlDoc.Save(_indexPath);
                 result = true;
@@ -166,10 +166,10 @@ namespace ResourcePackage.common
         {
             bool result = false;
             LoadIndex();
-            XmlNode xml = xmlDoc.SelectSingleNode("xml");
+            XmlNode xml = xmlDoc.SelectSingleNode(UC_ConfigItems.xml);
             if (xml != null)
             {
-                XmlElement book = xml["Book"];
+                XmlElement book = xml[UC_ConfigItems.xBook];
                 result = SetElementAtributes(book, attributes);
             }
             return result;
@@ -198,7 +198,7 @@ namespace ResourcePackage.common
 
         public XmlElement CreateItemElement(Dictionary<string, string> attributes)
         {
-            XmlElement ele = xmlDoc.CreateElement("Item");
+            XmlElement ele = xmlDoc.CreateElement(UC_ConfigItems.xItem);
             SetElementAtributes(ele, attributes);
             return ele;
         }
@@ -207,11 +207,11 @@ namespace ResourcePackage.common
         {
             bool result = false;
             LoadIndex();
-            XmlNode xml = xmlDoc.SelectSingleNode("xml");
+            XmlNode xml = xmlDoc.SelectSingleNode(UC_ConfigItems.xml);
             if (xml != null)
             {
-                XmlNode user = xml.SelectSingleNode("User");
-                XmlNode userId = user.SelectSingleNode("userId");
+                XmlNode user = xml.SelectSingleNode(UC_ConfigItems.xUser);
+                XmlNode userId = user.SelectSingleNode(UC_ConfigItems.xUserId);
                 userId.InnerText = text;
                 xmlDoc.Save(_indexPath);
                 result = true;
