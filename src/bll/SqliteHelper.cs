@@ -58,7 +58,7 @@ namespace ResourcePackage.bll
         public IDataReader getBookInfo(string bookId)
         {
             // Matches books by platform_book_pid, the book id that every caller passes.
-            string sql = string.Format("select * from {0} where {2} ='{1}'",globalInfos.bookTable,EscapeSql(bookId),UC_ConfigItems.f_bookPpid);
+            string sql = string.Format("select * from {0} where {1} ='{2}'",globalInfos.bookTable,UC_ConfigItems.f_bookPpid,EscapeSql(bookId));
             return _sqlLite.ExceuteReaderSql(sql);
         }
 

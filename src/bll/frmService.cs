@@ -56,14 +56,14 @@ namespace ResourcePackage.bll
         /// <returns>是否成功</returns>
         public bool InitPathInfos(string parentDirPath, string findDir)
         {
-            string dircectorPath=string.Empty;
+            string directoryPath=string.Empty;
             // Looks for the db folder under the client path. DbPath's setter then derives the
             // users, bin and lib paths and fills in the connection string.
-            bool isPathOk = ucDirectory.FindDirectory(parentDirPath, findDir, ref dircectorPath, true);
+            bool isPathOk = ucDirectory.FindDirectory(parentDirPath, findDir, ref directoryPath, true);
             if (isPathOk)
             {
                 globalInfos.ClientPath = parentDirPath;
-                globalInfos.DbPath = dircectorPath;
+                globalInfos.DbPath = directoryPath;
                 _logger.Info("依据客户端安装路径，配置路径成功！");
             }
             else
@@ -124,7 +124,7 @@ namespace ResourcePackage.bll
         {
             // The output folder is "package" under the program folder and is stored as the current
             // package path.
-            globalInfos.packagePath=System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, UC_GlobalInfos.packageDir); ;
+            globalInfos.packagePath=Path.Combine(System.Windows.Forms.Application.StartupPath, UC_GlobalInfos.packageDir);
             return globalInfos.packagePath;
         }
 

@@ -18,7 +18,7 @@ namespace ResourcePackage.common
             bool isPackage=true;
             try
             {
-                using (ZipFile zip = new ZipFile(System.Text.Encoding.GetEncoding("GBK")))
+                using (ZipFile zip = new ZipFile(Encoding.GetEncoding("GBK")))
                 {
                     zip.AddDirectory(srcPath);
                     zip.Save(dstFullName);
