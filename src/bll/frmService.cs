@@ -149,7 +149,6 @@ namespace ResourcePackage.bll
                         string value = dataRead[UC_ConfigItems.f_bookTitle].ToString ()+" "+dataRead[UC_ConfigItems.f_bookPublisher].ToString();
                         bookInfos.Add(key, value);
                     }
-                    dataRead.Close();
                 }
                 _logger.Info("获取用户下载的书籍集成功！");
             }
@@ -177,7 +176,6 @@ namespace ResourcePackage.bll
                         // A duplicate user pid throws and ends the list early.
                         userInfos.Add(key, value);
                     }
-                    dataRead.Close();
                 }
                 _logger.Info("获取客户端用户集成功！");
             }
