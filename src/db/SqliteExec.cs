@@ -12,6 +12,10 @@ namespace ResourcePackage.db
     public class SqliteExec
     {
         /// <summary>
+        /// 查询参数名前缀，FormatSelectSql写入的@p0、@p1…与ExceuteReaderSql绑定的参数名须一致
+        /// </summary>
+        private const string ParameterPrefix = "@p";
+        /// <summary>
         /// 新建数据库连接
         /// </summary>
         /// <returns></returns>
@@ -48,7 +52,7 @@ namespace ResourcePackage.db
                         cmd.CommandText = sql;
                         for (int i = 0; i < args.Length; i++)
                         {
-                            cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                            cmd.Parameters.AddWithValue(ParameterPrefix + i, args[i]);
                         }
                         cmd.Prepare();
                         result = cmd.ExecuteReader();
@@ -98,7 +102,7 @@ namespace ResourcePackage.db
                 object[] names = new object[args.Length];
                 for (int i = 0; i < args.Length; i++)
                 {
-                    names[i] = "@p" + i;
+                    names[i] = ParameterPrefix + i;
                     if (args[i] == null || string.IsNullOrEmpty(args[i].ToString()))
                     {
                         //将参数为空的部分转换为 is null 形式
